@@ -12,7 +12,7 @@ public class GrapplingHook : MonoBehaviour
     public bool isGrapple;
 
     // Composants
-    PlayerMovement playerMovement = PlayerMovement.instance;
+    PlayerMovement playerMovement;
     /// <summary>
     /// The joint is disabled between grapples, and its distance is reset to the starting value on
     /// release.
@@ -71,6 +71,7 @@ public class GrapplingHook : MonoBehaviour
     // Méthode de récupération des composants au départ
     void Start()
     {
+        playerMovement = PlayerMovement.instance;
         joint = GetComponent<DistanceJoint2D>();
         line = GetComponent<LineRenderer>();
 
