@@ -73,8 +73,8 @@ public class jsonReadWriteSystem : MonoBehaviour
             { Application.targetFrameRate = 75;}
             if (settings.valueHz == 3) // 144
             { Application.targetFrameRate = 144; }
-            if (settings.valueHz == 4) // 244
-            { Application.targetFrameRate = 244; }
+            if (settings.valueHz == 4) // 240
+            { Application.targetFrameRate = 240; }
 
         }
     }   
