@@ -198,6 +198,7 @@ public class Game
         monster = ScriptableObject.CreateInstance<Monster>();
         monster.name = "Slime";
         monster.description = "Une petite boule de gelée. ";
+        monster.artwork = new Sprite();
         monster.attack = 3;
         monster.health = 10;
 

@@ -35,15 +35,11 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         readonly Vector3[] positions = new Vector3[2];
-        public float startWidth, endWidth;
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
         public Vector3 GetPosition(int index) => positions[index];
 
-        public void SetWidth(float start, float end)
-        {
-            startWidth = start;
-            endWidth = end;
-        }
+        /// <summary>Drawing only; nothing is drawn here.</summary>
+        public void SetWidth(float start, float end) { }
     }
 
     public class Sprite : Object { }

@@ -57,7 +57,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         const float skin = 0.01f;
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0, -9.81f);
         internal static readonly HashSet<(Collider2D, Collider2D)> ignored = new();
         internal static HashSet<(Collider2D, Collider2D)> contacts = new();
 

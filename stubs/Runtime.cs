@@ -20,7 +20,7 @@ namespace UnityEngine
         public int width, height, refreshRate;
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { FullScreenWindow, Windowed }
 
     /// <summary>A simulated 1920x1080 60 Hz monitor.</summary>
     public static class Screen
