@@ -100,11 +100,8 @@ namespace UnityEngine
         public Vector3 position
         {
             get => parent == null ? localPosition : parent.position + Vector3.Scale(localPosition, parent.localScale);
-            set
-            {
-                var local = parent == null ? value : value - parent.position;
-                localPosition = parent == null ? local : new Vector3(local.x / parent.localScale.x, local.y / parent.localScale.y, local.z / parent.localScale.z);
-            }
+            set => localPosition = parent == null ? value
+                : Vector3.Scale(value - parent.position, new Vector3(1 / parent.localScale.x, 1 / parent.localScale.y, 1 / parent.localScale.z));
         }
 
         public Transform GetChild(int index) => children[index];
