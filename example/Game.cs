@@ -118,7 +118,7 @@ public class Game
         var pm = player.AddComponent<PlayerMovement>();
         player.AddComponent<DistanceJoint2D>().distance = 3;
         player.AddComponent<LineRenderer>();
-        player.AddComponent<GrapplingHook>().Set("boostExitGrapple", 15f).Set("mask", (LayerMask)(1 | 1 << GroundLayer | 1 << WallLayer)).speedofGrapplin = 0.02f;
+        player.AddComponent<GrapplingHook>().Set("boostExitGrapple", 15f).Set("mask", (LayerMask)(1 | 1 << GroundLayer | 1 << WallLayer)).speedofGrapplin = 4;
         player.AddComponent<PlayerTeleport>();
         player.AddComponent<PlayerOneWayPlatform>().Set("playerCollider", body);
         pm._spriteRenderer = player.AddComponent<SpriteRenderer>();
@@ -164,6 +164,7 @@ public class Game
         Make("Signboard", 0, 2.5f, sign);
         sign.AddComponent<DialogueTrigger>().Set("dialoguePanel", dialogueManager.panelDialogue).dialogue =
             new Dialogue { sentences = new[] { "Bienvenue ! Saute deux fois pour atteindre les hauteurs.", "Le grappin s'accroche aux cibles." } };
+        controls["Continue"] = _ => dialogueManager.DisplayNextSentence();
 
         var pet = Make("Pet", -3, 0.5f, tag: "Pet");
         pet.AddComponent<Rigidbody2D>().gravityScale = 0;

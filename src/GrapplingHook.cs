@@ -88,10 +88,9 @@ public class GrapplingHook : MonoBehaviour
     void Update()
     {
         // Si le joint atteint 1 distance de grapple
-        if (joint.distance == 1)
+        if (joint.distance <= 1)
         {
-            // The grapple only ends here when the length is exactly 1, so the reeled distance must
-            // land on that value.
+            // The grapple ends by itself once the rope is reeled in to 1.
             joint.enabled = false;
             line.enabled = false;
             isGrapple = false;
@@ -105,7 +104,7 @@ public class GrapplingHook : MonoBehaviour
             line.SetPosition(1, hit.point);
 
             // Surcharge de vitesse de déplacement du grapple
-            joint.distance -= speedofGrapplin * Time.time;
+            joint.distance -= speedofGrapplin * Time.deltaTime;
 
             
             // Si le player est collé à un wall
@@ -173,7 +172,7 @@ public class GrapplingHook : MonoBehaviour
                 timeSinceLastUse = 0;
 
                 // On colore la cible du grapple
-                sprite.color = new Color(6f, 32f, 51f, 0.8f);
+                sprite.color = new Color(6f / 255f, 32f / 255f, 51f / 255f, 0.8f);
             }
         }
 
@@ -205,7 +204,7 @@ public class GrapplingHook : MonoBehaviour
         }
 
         // Si le grapple a été relaché
-        if(isGrapple)
+        if(context.canceled && isGrapple)
         {
             // normalized empeche la vitesse diagonale d'être poussée plus loin
             playerMovement.rb.velocity = exitDir.normalized * boostExitGrapple;

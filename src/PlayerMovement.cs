@@ -191,11 +191,19 @@ public class PlayerMovement : MonoBehaviour
 
             // Activation du coyote time
             coyoteTimeCounter = coyoteTime;
+
+            // Un saut demandé juste avant l'atterrissage part maintenant
+            if (jumpBufferCounter > 0)
+            {
+                Jump(default);
+            }
         }
         else
         {
             // Counts down while airborne; jumps are allowed while it is above zero.
             coyoteTimeCounter -= Time.deltaTime;
+            // Le jump buffer décompte aussi chaque frame en l'air
+            jumpBufferCounter -= Time.deltaTime;
         }
 
         // Si le player n'a pas le slowmotion et que le temps déscend
@@ -478,7 +486,7 @@ public class PlayerMovement : MonoBehaviour
         }
         else // sinon on retire au jumpBuffer le temps écoulé
         {
-            // The buffer only counts down when a jump callback fires, not every frame.
+            // Update also counts the buffer down every frame in the air.
             jumpBufferCounter -= Time.deltaTime;
         }
 

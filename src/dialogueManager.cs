@@ -48,19 +48,24 @@ public class DialogueManager : MonoBehaviour
         // Afficher la première phrase
         DisplayNextSentence();
 
-        // Only the first sentence is ever shown; the rest stay queued until the next StartDialogue
-        // clears them.
+        // The next sentences are shown by DisplayNextSentence, called by the panel's Continue button.
         panelDialogue.SetActive(true);
     }
 
 
 
     // Affiche la prochaine phrase de l'IA
-    private void DisplayNextSentence()
+    public void DisplayNextSentence()
     {
+        // Plus de phrase : le dialogue se termine
+        if (sentences.Count == 0)
+        {
+            EndDialogue();
+            return;
+        }
+
         // Récupérer la prochaine phrase dans la file d'attente et l'afficher dans la boîte de dialogue
         string sentence = sentences.Dequeue();
-        // Dequeue throws on an empty sentences array, before the panel is shown.
         dialogueText.text = sentence;
     }
 

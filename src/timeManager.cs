@@ -46,10 +46,10 @@ public class TimeManager : MonoBehaviour
         // On influe le time scale en fonction du slowdownfactor
         Time.timeScale = slowdownFactor;
 
-        // Une valeur de temps controle le rythme de rappel de la méthode FixedUpdate, avec un temps long les effets d'animations seront impactés
-        Time.fixedDeltaTime = Time.timeScale / 50f;
-
         // On empeche le time scale d'aller en dessous de 0.5f
         Time.timeScale = Mathf.Clamp(Time.timeScale, 0.5f, 1f);
+
+        // Une valeur de temps controle le rythme de rappel de la méthode FixedUpdate, avec un temps long les effets d'animations seront impactés
+        Time.fixedDeltaTime = Time.timeScale / 50f;
     }
 }

@@ -20,9 +20,10 @@ public class LevelTests
         Assert.True(grapple.joint.enabled && grapple.line.enabled);
         Assert.Same(target.GetComponent<Rigidbody2D>(), grapple.joint.connectedBody);
         Assert.Equal(Vector2.Distance(start, hitPoint), grapple.joint.distance, 0.001f);
-        Assert.Equal(new Color(6f, 32f, 51f, 0.8f), target.GetComponent<SpriteRenderer>().color);
+        Assert.Equal(new Color(6f / 255f, 32f / 255f, 51f / 255f, 0.8f), target.GetComponent<SpriteRenderer>().color);
         game.Run("frames 12");
         Assert.Equal(start, Position);
+        Assert.Equal(Vector2.Distance(start, hitPoint) - 12 * grapple.speedofGrapplin / 60, grapple.joint.distance, 0.001f);
         Assert.Equal(hitPoint, (Vector2)grapple.line.GetPosition(1));
         game.Run("frames 30");
         Assert.True(Vector2.Distance(Position, hitPoint) < Vector2.Distance(start, hitPoint) - 0.1f);
@@ -34,11 +35,16 @@ public class LevelTests
     }
 
     [Fact]
-    public void GrappleReleasedWithoutInputLaunchesAlongTheFacing()
+    public void GrappleReleasedWithoutInputLaunchesAlongTheFacingAndHeldEndsAtOneUnit()
     {
         var game = Level();
+        var grapple = GrapplingHook.instance;
         game.Run(Aim(3, 5), "press Grapple", "frames 30", "release Grapple");
         Assert.Equal(new Vector2(15, 0), Velocity);
+        game.Until(() => Player.IsGrounded() && Velocity == Vector2.zero);
+        game.Run(Aim(3, 5), "press Grapple");
+        game.Until(() => !grapple.joint.enabled, 60);
+        Assert.False(grapple.isGrapple || grapple.line.enabled);
     }
 
     [Fact]

@@ -28,7 +28,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void JumpDoubleJumpOnlyOnceAndBufferedAfterLanding()
+    public void JumpDoubleJumpOnlyOnceAndBufferedOnLanding()
     {
         var game = Level();
         game.Run("press Jump");
@@ -37,9 +37,16 @@ public class MovementTests
         Assert.Equal(Player.doubleJumpingPower, Velocity.y);
         game.Run("frames 5", "press Jump");
         Assert.True(Velocity.y < Player.doubleJumpingPower);
+        // A press long before landing is forgotten; one just before it jumps on landing.
         game.Until(() => Player.IsGrounded());
-        game.Run("frames 2", "release Jump");
-        Assert.True(Velocity.y > 0);
+        game.Run("frames 2");
+        Assert.Equal(0, Velocity.y);
+        game.Run("press Jump", "frames 15", "press Jump");
+        game.Until(() => Velocity.y < 0 && Position.y < 2.5f);
+        game.Run("press Jump");
+        Assert.True(Velocity.y < 0);
+        game.Until(() => Velocity.y > 0, 12);
+        Assert.Equal(Player.jumpPower, Velocity.y);
     }
 
     [Theory]

@@ -5,7 +5,7 @@ using static Play;
 public class SceneryTests
 {
     [Fact]
-    public void SignShowsItsFirstSentenceBesideTheBoardHidesOnExitAndShowsAgain()
+    public void SignShowsItsFirstSentenceBesideTheBoardHidesOnExitShowsAgainAndContinues()
     {
         var game = Level();
         var panel = game.objects["DialoguePanel"];
@@ -21,6 +21,10 @@ public class SceneryTests
         game.Run("move 1 0");
         game.Until(() => panel.activeSelf);
         Assert.Equal(sentences[0], text.text);
+        game.Run("click Continue");
+        Assert.Equal(sentences[1], text.text);
+        game.Run("click Continue");
+        Assert.False(panel.activeSelf);
     }
 
     [Fact]
