@@ -201,11 +201,7 @@ public class GrapplingHook : MonoBehaviour
 
             // La cible reprend sa couleur
             sprite.color = new Color(255f, 255f, 255f, 255f);
-        }
 
-        // Si le grapple a été relaché
-        if(context.canceled && isGrapple)
-        {
             // normalized empeche la vitesse diagonale d'être poussée plus loin
             playerMovement.rb.velocity = exitDir.normalized * boostExitGrapple;
         }
@@ -226,7 +222,7 @@ public class GrapplingHook : MonoBehaviour
     // Coroutine pour desactiver le grapple
     IEnumerator DisableGrapple()
     {
-        // isGrapple stays true for 0.1 s after release, so the exit boost in Grappling sees it.
+        // isGrapple stays true for 0.1 s after release.
         yield return new WaitForSeconds(0.1f);
 
         // Le player n'est plus en train de grapple
